@@ -43,7 +43,11 @@ namespace ImageImporter.Client
                         var stringBuilder = new StringBuilder();
                         var serializer = new JavaScriptSerializer();
                         var filePaths = Directory.GetFiles(command.Property);
-                        resultJson.Add($"[{Environment.NewLine}");
+                        if (resultJson.Count == 0)
+                        {
+                            resultJson.Add($"[{Environment.NewLine}");
+                        }
+
                         // The id restarts at 0 for each source folder.
                         for (int i = 0; i < filePaths.Length; i++)
                         {
@@ -53,14 +57,13 @@ namespace ImageImporter.Client
                             var imageData = serializer.Serialize(new { id = i, name = image, url = $"{currentPath}/{new DirectoryInfo(command.Property).Name}/{image}" });
                             resultJson.Add($"\t{imageData}");
                         }
-                        resultJson.Add($"{Environment.NewLine}]");
                         break;
                     case "target":
                         // "target" must follow a "source", or the list is empty and indexing
                         // throws. The replace undoes the serializer's doubled backslashes.
                         File.WriteAllText(
                             command.Property,
-                            resultJson[0] + string.Join($",{Environment.NewLine}", resultJson.GetRange(1, resultJson.Count - 2)).Replace(@"\\", @"\") + resultJson[resultJson.Count - 1]
+                            resultJson[0] + string.Join($",{Environment.NewLine}", resultJson.GetRange(1, resultJson.Count - 1)).Replace(@"\\", @"\") + $"{Environment.NewLine}]"
                             );
                         break;
                     case "dir":
