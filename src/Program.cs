@@ -48,13 +48,13 @@ namespace ImageImporter.Client
                             resultJson.Add($"[{Environment.NewLine}");
                         }
 
-                        // The id restarts at 0 for each source folder.
+                        // The id runs on across source folders, so each entry of the list has its own.
                         for (int i = 0; i < filePaths.Length; i++)
                         {
                             var image = Path.GetFileName(filePaths[i]);
                             // For example, dir "/img" with folder C:\pics\cats and file a.jpg
                             // gives "/img/cats/a.jpg".
-                            var imageData = serializer.Serialize(new { id = i, name = image, url = $"{currentPath}/{new DirectoryInfo(command.Property).Name}/{image}" });
+                            var imageData = serializer.Serialize(new { id = resultJson.Count - 1, name = image, url = $"{currentPath}/{new DirectoryInfo(command.Property).Name}/{image}" });
                             resultJson.Add($"\t{imageData}");
                         }
                         break;

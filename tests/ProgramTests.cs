@@ -34,7 +34,7 @@ namespace ImageImporter.Client.Tests
             Assert.Equal(
                 new[] { "a.jpg /img/cats/a.jpg", "b.png /img/cats/b.png", "rex.gif /img/dogs/rex.gif" },
                 images.Select(image => $"{image["name"]} {image["url"]}").OrderBy(entry => entry));
-            Assert.Equal(new[] { 0, 0, 1 }, images.Select(image => (int)image["id"]).OrderBy(id => id));
+            Assert.Equal(new[] { 0, 1, 2 }, images.Select(image => (int)image["id"]).OrderBy(id => id));
             Directory.Delete(root, true);
         }
 
