@@ -4,7 +4,6 @@ namespace ImageImporter.Client
     using global::System.Collections.Generic;
     using global::System.IO;
     using global::System.Linq;
-    using global::System.Text;
     using global::System.Web.Script.Serialization;
 
     public class Program
@@ -40,7 +39,6 @@ namespace ImageImporter.Client
                 switch (command.Name)
                 {
                     case "source":
-                        var stringBuilder = new StringBuilder();
                         var serializer = new JavaScriptSerializer();
                         var filePaths = Directory.GetFiles(command.Property);
                         if (resultJson.Count == 0)
